@@ -28,7 +28,7 @@ static pthread_t watcher;
 static int watching, delivering;
 static Callback on_connect, on_disconnect, on_live_image;
 static int initialized, live_mode, detect_first_finger;
-static short width = 640, height = 480;
+static short width, height;
 static int inverse, flip_horizontal, flip_vertical, rotation;
 static double phase;
 static unsigned char live_image[MaxWidth * MaxHeight], still_image[MaxWidth * MaxHeight];
@@ -43,6 +43,12 @@ static const char *settings_path(void)
 {
 	const char *path = getenv("USB4XX_SETTINGS");
 	return path ? path : "usb4xx.settings";
+}
+
+/* The scanner's settings before any are saved. */
+static void use_defaults(void)
+{
+	width = 640, height = 480, inverse = flip_horizontal = flip_vertical = rotation = 0;
 }
 
 static int ready(void)
@@ -158,12 +164,12 @@ int USB_Initialize(short w, short h, void *window)
 	if (finger && strcmp(finger, "1") == 0)
 		return InitFailFingerPresent;
 	pthread_mutex_lock(&lock);
-	width = 640, height = 480, inverse = flip_horizontal = flip_vertical = rotation = 0;
+	use_defaults();
 	FILE *file = fopen(settings_path(), "r");
 	if (file)
 	{
 		if (fscanf(file, "%hd %hd %d %d %d %d", &width, &height, &inverse, &flip_horizontal, &flip_vertical, &rotation) != 6)
-			width = 640, height = 480, inverse = flip_horizontal = flip_vertical = rotation = 0;
+			use_defaults();
 		fclose(file);
 	}
 	initialized = 1;

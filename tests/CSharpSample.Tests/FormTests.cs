@@ -45,12 +45,11 @@ namespace CSharpSample.Tests
             Directory.Delete(folder, true);
         }
 
-        private Form1 Open()
+        private void Open()
         {
             form = new Form1();
             form.Show();
             Application.DoEvents();
-            return form;
         }
 
         private T Find<T>(string name) where T : Control
