@@ -682,8 +682,7 @@ namespace CSharpTest
             }
             catch (Exception ex)
             {
-                // An exception leaves bError false, so ConnectVerifier still goes on to
-                // InitializeDlgs.
+                bError = true;
                 MessageBox.Show(ex.Message, "EXCEPTION OCCURRED -- InitializeScanner");
             }
         } // end of InitializeScanner
@@ -869,6 +868,7 @@ namespace CSharpTest
             }
             catch (Exception ex)
             {
+                bError = true;
                 MessageBox.Show(ex.Message, "EXCEPTION OCCURRED -- InitializeDlgs");
             }
         } // end of InitializeDlgs
@@ -915,9 +915,11 @@ namespace CSharpTest
             {
                 // Draws straight onto the panel's window, stretching the bitmap to the whole
                 // visible area without keeping its aspect ratio.
-                Graphics myGraphics = Graphics.FromHwnd(ImageWindow.Handle);
-                RectangleF myRect = myGraphics.VisibleClipBounds;
-                myGraphics.DrawImage(bmpImage, myRect);
+                using (Graphics myGraphics = Graphics.FromHwnd(ImageWindow.Handle))
+                {
+                    RectangleF myRect = myGraphics.VisibleClipBounds;
+                    myGraphics.DrawImage(bmpImage, myRect);
+                }
             }
             catch (Exception ex)
             {
