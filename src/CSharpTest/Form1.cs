@@ -663,7 +663,7 @@ namespace CSharpTest
                 else
                 {
                     // Get Serial Number - Works with Verifier 310
-                    IntPtr ptr = Marshal.AllocHGlobal(11); // 10 digits + eod character
+                    IntPtr ptr = Marshal.AllocHGlobal(SolleLor.VerifierNative.VerifierConstants.MaxSerialNum); // 10 digits + eod character
                     // The buffer is 11 bytes: up to 10 characters plus the terminating null. On
                     // failure serialNum stays empty and the log line ends after the colon.
                     status = SolleLor.VerifierNative.USB_GetScannerSerialNumber(ptr);
