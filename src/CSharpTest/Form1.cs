@@ -958,7 +958,6 @@ namespace CSharpTest
                 }
                 m_bLiveMode = true;
 
-                status = SolleLor.VerifierNative.USBStatus.OK;
                 // If registration fails, the scanner stays in live mode and m_bLiveMode stays
                 // true.
                 status = SolleLor.VerifierNative.USB_RegisterLiveImageReadyCallback(VerifierCB.m_LiveImageReadyCallback);
