@@ -605,7 +605,7 @@ namespace CSharpTest
         }
 
         // Get the appropriate image 
-        private void GetVeriferImage(SolleLor.VerifierNative.ImageType type)
+        private void GetVerifierImage(SolleLor.VerifierNative.ImageType type)
         {
             #region always
             if (!InitializeComponentComplete) { return; }
@@ -1001,7 +1001,7 @@ namespace CSharpTest
                 {
                     LogEvent("Oops!  " + status.ToString() + " in CaptureBtn_Click");
                 }
-                GetVeriferImage(SolleLor.VerifierNative.ImageType.StillImage);
+                GetVerifierImage(SolleLor.VerifierNative.ImageType.StillImage);
             }
             catch (Exception ex)
             {
@@ -1291,7 +1291,7 @@ namespace CSharpTest
         // Live image is ready
         void VerifierCB_OnImageReady(object sender, SolleLor.Verifiercallback.ImageReadyEventArgs e)
         {
-            GetVeriferImage(SolleLor.VerifierNative.ImageType.LiveImage);
+            GetVerifierImage(SolleLor.VerifierNative.ImageType.LiveImage);
         }
     }
 
